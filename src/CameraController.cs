@@ -105,6 +105,8 @@ public class CameraController : MonoBehaviour
     }
     public void Tps(Transform self)
     {
+        playerSpeed = playerRigid.velocity.magnitude * 3.6f;
+
         // Orbit yaw is applied around world up after the car's heading, so user drag turns the
         // view relative to the car.
         wantedRotation = playerCar.transform.rotation * Quaternion.AngleAxis(orbitX, Vector3.up);
@@ -162,8 +164,7 @@ public class CameraController : MonoBehaviour
         pivot.transform.localPosition = Vector3.Lerp(pivot.transform.localPosition, collisionPos, Time.deltaTime * 10f);
         pivot.transform.localRotation = Quaternion.Lerp(pivot.transform.localRotation, collisionRot, Time.deltaTime * 10f);
 
-        // playerSpeed is never assigned here, so this stays at TPSMinimumFOV; index is also never
-        // changed, so the cosine adds a constant 5.
+        // index is never changed, so the cosine adds a constant 5.
         targetFieldOfView = Mathf.Lerp(TPSMinimumFOV, TPSMaximumFOV, Mathf.Abs(playerSpeed) / 150f);
         targetFieldOfView += 5f * Mathf.Cos(index);
 
@@ -240,10 +241,6 @@ public class CameraController : MonoBehaviour
         // delta per frame.
         orbitX = orbitX + m_drag.orbitX * orbitXSpeed * .02f;
         orbitY = orbitY - m_drag.orbitY * orbitYSpeed * .02f;
-
-        // The timer is cleared every call, so the two-second auto-reset above can only fire if it
-        // is reached within one frame.
-        orbitResetTimer = 0f;
     }
 
 

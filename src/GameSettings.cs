@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using BayatGames.SaveGameFree.Examples;
 
 public class GameSettings : MonoBehaviour
 {
@@ -126,33 +125,32 @@ public class GameSettings : MonoBehaviour
         switch (languageIndex)
         {
             case 0:
-                // Flags come from UIManager, not this object's languageFlags field.
-                languageFlag.sprite = UIManager.instance.languageFlags[0];
+                languageFlag.sprite = languageFlags[0];
                 LocalizationService.Instance.Localization = "English";
                 break;
 
             case 1:
-                languageFlag.sprite = UIManager.instance.languageFlags[1];
+                languageFlag.sprite = languageFlags[1];
                 LocalizationService.Instance.Localization = "Turkish";
                 break;
 
             case 2:
-                languageFlag.sprite = UIManager.instance.languageFlags[2];
+                languageFlag.sprite = languageFlags[2];
                 LocalizationService.Instance.Localization = "Spanish";
                 break;
 
             case 3:
-                languageFlag.sprite = UIManager.instance.languageFlags[3];
+                languageFlag.sprite = languageFlags[3];
                 LocalizationService.Instance.Localization = "German";
                 break;
 
             case 4:
-                languageFlag.sprite = UIManager.instance.languageFlags[4];
+                languageFlag.sprite = languageFlags[4];
                 LocalizationService.Instance.Localization = "Italian";
                 break;
 
             case 5:
-                languageFlag.sprite = UIManager.instance.languageFlags[5];
+                languageFlag.sprite = languageFlags[5];
                 LocalizationService.Instance.Localization = "French";
                 break;
         }

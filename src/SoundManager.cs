@@ -59,8 +59,8 @@ public class SoundManager : MonoBehaviour
             gameSoundSource.Play();
 
             // Game music follows the fx setting at half level: fx 0.8 gives 0.4. An unset "fx"
-            // reads as 0, which leaves it silent.
-            gameSoundSource.volume = PlayerPrefs.GetFloat("fx");
+            // reads as 0.5, as every other reader defaults it.
+            gameSoundSource.volume = PlayerPrefs.GetFloat("fx", .5f);
             if (gameSoundSource.volume > 0)
             {
                 gameSoundSource.volume *= .5f;

@@ -11,7 +11,7 @@ public class StarterPack : MonoBehaviour
     TimeSpan timer;
     private Text timeText;
     private string lastTimeString;
-    private string lastTimeStringKey;
+    private string lastTimeStringKey = "starter_pack_time";
     private WaitForSeconds wfs = new WaitForSeconds(1);
 
     private bool isCarUnlocked;

@@ -24,7 +24,7 @@ public static class Utils
 	}
 
 	//Only RectTransform movement, using X axis
-	public static void MoveXIn(RectTransform rect, float x)
+	public static void MoveXIn(RectTransform rect, float x = 0f)
 	{
 		rect.gameObject.SetActive(true);
 		LeanTween.moveX(rect, x, 0.5f).setEaseInOutBack();

@@ -1,0 +1,13 @@
+using System;
+
+[Serializable]
+public class CarData
+{
+    public CarDataSlot[] carDataSlots;
+}
+
+[Serializable]
+public class CarDataSlot
+{
+    public bool isCarUnlocked;
+}
