@@ -24,7 +24,14 @@ public static class Host
     public static void Start(int scene = 0)
     {
         Engine.Quit();
+        Load(scene);
+    }
+
+    // The scene is built at the end of one frame, and started in the next.
+    static void Load(int scene)
+    {
         SceneManager.LoadScene(scene);
+        Engine.Step(Frame);
         Engine.Step(Frame);
     }
 
@@ -50,7 +57,7 @@ public static class Host
                 case "close": Scenes.Find(words[1]).SetActive(false); break;
                 case "mode": GameMode.gameModes = (int)Number(words, 1); break;
                 case "level": Need(PersistentData.instance, "PersistentData").selectedLevel = (int)Number(words, 1); break;
-                case "scene": SceneManager.LoadScene((int)Number(words, 1)); Engine.Step(Frame); break;
+                case "scene": Load((int)Number(words, 1)); break;
                 case "speed": Car().velocity = Car().transform.rotation * Vector3.forward * Number(words, 1); break;
                 case "park": Car().velocity = Vector3.zero; Bay("OnTriggerEnter"); break;
                 case "leave": Bay("OnTriggerExit"); break;
@@ -73,7 +80,7 @@ public static class Host
         instance ? instance : throw new KeyNotFoundException("no " + name + " in this scene");
 
     static GameObject Shown(string name) =>
-        Scenes.All.LastOrDefault(o => o.name == name && o.activeInHierarchy) ?? throw new KeyNotFoundException(name + " is not shown");
+        Scenes.All.LastOrDefault(o => o.name == name && o.activeInHierarchy) ?? throw new KeyNotFoundException(Scenes.Find(name).name + " is not shown");
 
     static string Click(string name)
     {

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -23,6 +24,23 @@ static class Play
     }
 
     public static string Do(params string[] commands) => string.Concat(commands.Select(Host.Do));
+
+    /// <summary>What the game logs (sounds played, ads shown) while the commands run.</summary>
+    public static string Heard(params string[] commands)
+    {
+        TextWriter console = Console.Out;
+        var heard = new StringWriter();
+        Console.SetOut(heard);
+        try
+        {
+            Do(commands);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return heard.ToString();
+    }
 
     public static T Get<T>(string name) => Scenes.Find(name).GetComponent<T>();
 }
