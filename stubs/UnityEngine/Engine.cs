@@ -47,7 +47,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour b in behaviours) if (b.enabledCalled && b.started) Call(b, "Update");
             Resume(false);
-            foreach (var invoke in invokes.ToArray()) if (Time.time >= invoke.at && invokes.Remove(invoke)) Call(invoke.owner, invoke.method);
+            foreach (var invoke in invokes.ToArray()) if (Due(invoke.at) && invokes.Remove(invoke)) Call(invoke.owner, invoke.method);
             Resume(true);
             Flush();
             if (sceneToLoad >= 0) LoadScene();
@@ -205,6 +205,9 @@ namespace UnityEngine
             if (r.body.Current is WaitForSeconds wait) r.resumeAt = Time.time + wait.seconds;
         }
 
+        // Within a tenth of a millisecond, so that float rounding does not cost a whole frame.
+        static bool Due(float at) => Time.time >= at - 1e-4f;
+
         static void Resume(bool endOfFrame)
         {
             foreach (Routine r in routines.ToArray())
@@ -212,7 +215,7 @@ namespace UnityEngine
                 if (!routines.Contains(r) || r.frame >= frame || (r.body.Current is WaitForEndOfFrame) != endOfFrame) continue;
                 bool ready = r.body.Current switch
                 {
-                    WaitForSeconds _ => Time.time >= r.resumeAt,
+                    WaitForSeconds _ => Due(r.resumeAt),
                     WaitUntil until => until.predicate(),
                     AsyncOperation operation => operation.isDone,
                     _ => true,
