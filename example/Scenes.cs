@@ -171,8 +171,10 @@ public static class Scenes
         gameUI.nextLevelText = completed[1];
         gameUI.earnedGoldText = completed[2];
         gameUI.doubleGoldButton = Press("DoubleGold", completed[2].transform, manager.DoubleGold);
-        Transform skipEntry = gameUI.gameOverMenu.GetComponent<GameEndAnim>().menuObjectRects[1];
-        skipEntry.GetComponent<Text>().text = "Skip level";
+        Text[] gameOver = gameUI.gameOverMenu.GetComponent<GameEndAnim>().menuObjectRects.Select(r => r.GetComponent<Text>()).ToArray();
+        gameOver[0].text = "Game over";
+        gameOver[1].text = "Skip level";
+        Transform skipEntry = gameOver[1].transform;
         gameUI.skipLevelButton = Press("SkipLevel", skipEntry, manager.SkipLevel);
         gameUI.gearAnimArrow = Hidden(Label("GearHint", canvas, "Shift into park").gameObject);
         gameUI.tick = Hidden(Label("Tick", canvas, "Parked").gameObject);

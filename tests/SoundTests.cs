@@ -3,20 +3,19 @@ using Xunit;
 public class SoundTests
 {
     [Fact]
-    public void MenuMusicLoopsAndGameMusicPlaysAtHalfTheEffectLevel()
+    public void GameMusicPlaysAtHalfTheEffectLevelAndMenuMusicLoops()
     {
-        Play.FirstLaunch();
-        Play.Do("wait 3");
+        Play.FirstLaunch(2);
         SoundManager sound = SoundManager.instance;
-        Assert.Equal("menuMusic", sound.musicSource.clip.name);
-        Assert.True(sound.musicSource.loop && sound.musicSource.isPlaying);
-
-        Play.Do("scene 2", "wait 1");
-        Assert.Same(sound, SoundManager.instance);
-        Assert.False(sound.musicSource.isPlaying);
         Assert.Equal("gameMusic", sound.gameSoundSource.clip.name);
         Assert.True(sound.gameSoundSource.loop && sound.gameSoundSource.isPlaying);
         Assert.Equal(.25f, sound.gameSoundSource.volume);
+
+        Play.Do("scene 1");
+        Assert.Same(sound, SoundManager.instance);
+        Assert.False(sound.gameSoundSource.isPlaying);
+        Assert.Equal("menuMusic", sound.musicSource.clip.name);
+        Assert.True(sound.musicSource.loop && sound.musicSource.isPlaying);
     }
 
     [Fact]
