@@ -1,25 +1,6 @@
-using UnityEngine;
-
 /// <summary>
-/// On the car's back point: isColliding while the point is inside the parking bay.
+/// On the car's back point.
 /// </summary>
-public class TriggerBack : MonoBehaviour
+public class TriggerBack : ParkTrigger<TriggerBack>
 {
-    public static bool isColliding;
-
-    private void OnTriggerEnter(Collider col)
-    {
-        if (col.gameObject.CompareTag(Constants.FINISH_TAG))
-        {
-            isColliding = true;
-        }
-    }
-
-    private void OnTriggerExit(Collider col)
-    {
-        if (col.gameObject.CompareTag(Constants.FINISH_TAG))
-        {
-            isColliding = false;
-        }
-    }
 }

@@ -1,25 +1,6 @@
-using UnityEngine;
-
 /// <summary>
-/// On the car's front point: isColliding while the point is inside the parking bay.
+/// On the car's front point.
 /// </summary>
-public class TriggerFront : MonoBehaviour
+public class TriggerFront : ParkTrigger<TriggerFront>
 {
-    public static bool isColliding;
-
-    private void OnTriggerEnter(Collider col)
-    {
-        if (col.gameObject.CompareTag(Constants.FINISH_TAG))
-        {
-            isColliding = true;
-        }
-    }
-
-    private void OnTriggerExit(Collider col)
-    {
-        if (col.gameObject.CompareTag(Constants.FINISH_TAG))
-        {
-            isColliding = false;
-        }
-    }
 }
