@@ -114,7 +114,6 @@ namespace UnityEngine
     {
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public class HideInInspector : Attribute
     {
     }
