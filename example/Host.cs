@@ -138,6 +138,7 @@ public static class Host
                 text.AppendLine(string.Format(CultureInfo.InvariantCulture, "{0} source: clip={1} volume={2:0.00} playing={3}",
                     name, source.clip == null ? "none" : source.clip.name, source.volume, source.isPlaying));
             }
+            text.AppendLine(string.Format(CultureInfo.InvariantCulture, "listener volume={0:0.00}", AudioListener.volume));
         }
         CameraController camera = UnityEngine.Object.FindObjectOfType<CameraController>();
         if (camera)

@@ -63,7 +63,7 @@ public class GameManager : MonoBehaviour
         canShowSkipLevel = true;
 
         fxVolume = PlayerPrefs.GetFloat("fx", .5f);
-        AudioListener.volume = fxVolume;
+        SoundManager.instance.sfxAudioSource.volume = fxVolume;
 
         // Range(0, 5) yields 0 to 4; ShowInterstitial only fires on 2, roughly one game over in
         // five.

@@ -40,7 +40,7 @@ public class GameSettings : MonoBehaviour
         fxVolume = fxSlider.value;
         SoundManager.instance.sfxAudioSource.volume = fxVolume;
         PlayerPrefs.SetFloat("fx", fxVolume);
-        AudioListener.volume = fxVolume;
+        AudioListener.volume = 1;
     }
     /// <summary>
     /// Cycles through the three control modes 0 to 2 and wraps to 0.

@@ -37,7 +37,7 @@ public class StarterPack : MonoBehaviour
     void OnDisable()
     {
         PlayerPrefs.SetString(lastTimeStringKey, timer.ToString());
-        StopCoroutine(TickTime());
+        StopAllCoroutines();
     }
 
     public void ButtonClick()
@@ -55,8 +55,8 @@ public class StarterPack : MonoBehaviour
     {
         timeText = GetComponentInChildren<Text>();
 
-        // If Garage is not ready yet, isCarUnlocked is filled in later by the coroutine. The check
-        // below therefore sees false on this pass.
+        // If Garage is not ready yet, the coroutine fills in isCarUnlocked later and hides the offer
+        // then; the check below sees false on this pass.
         if (Garage.instance == null)
         {
             UnityEngine.Debug.Log("starter, garage null");
@@ -102,6 +102,10 @@ public class StarterPack : MonoBehaviour
         yield return new WaitUntil(() => Garage.instance);
 
         isCarUnlocked = Garage.instance.carData.carDataSlots[12].isCarUnlocked;
+        if (isCarUnlocked)
+        {
+            gameObject.SetActive(false);
+        }
     }
 
     private IEnumerator TickTime()

@@ -9,7 +9,7 @@ public class GameSettingsTests
     {
         Play.FirstLaunch(2);
         Play.Do("slide Music 0.7", "slide Fx 0.3", "click Language", "click Control", "click GraphicQuality");
-        Assert.Equal(.3f, AudioListener.volume);
+        Assert.Equal(1f, AudioListener.volume);
         string shown = Play.Do("show");
         Assert.Contains("LanguageFlag: TurkishFlag", shown);
         Assert.Contains("ControlText: Direksiyon", shown);

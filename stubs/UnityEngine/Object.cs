@@ -104,7 +104,7 @@ namespace UnityEngine
         internal bool awake, enabledCalled, started;
 
         public void StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-        public void StopCoroutine(IEnumerator routine) => Engine.routines.RemoveAll(r => r.body == routine);
+        public void StopAllCoroutines() => Engine.routines.RemoveAll(r => r.owner == this);
         public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
     }
 
