@@ -155,7 +155,7 @@ public class CameraController : MonoBehaviour
         self.eulerAngles = new Vector3(currentRotation.eulerAngles.x + (TPSPitchAngle * Mathf.Lerp(1f, .75f, (playerRigid.velocity.magnitude * 3.6f / 100f))), self.eulerAngles.y, -Mathf.Clamp(TPSTiltAngle, -TPSTiltMaximum, TPSTiltMaximum) + TPSYawAngle);
 
         //Collision
-        collisionPos = Vector3.Lerp(new Vector3(collisionPos.x, collisionPos.y, collisionPos.z), Vector3.zero, Time.unscaledDeltaTime * 5f);
+        collisionPos = Vector3.Lerp(collisionPos, Vector3.zero, Time.unscaledDeltaTime * 5f);
 
         // Skipped when paused, because a zero delta would leave the lerp stuck anyway.
         if (Time.deltaTime != 0f)
@@ -182,7 +182,7 @@ public class CameraController : MonoBehaviour
                 // plane stays clear of walls.
                 float cameraFOVangleBias = m_camera.nearClipPlane * Mathf.Tan(m_camera.fieldOfView * (1f / 2f * (2f * Mathf.PI / 360f))) + 0.1f;
 
-                float distanceFromCamera = playerCar.SphereRaycastOthers(origin, rayDirection, cameraFOVangleBias, distanceToSubject, (int)collisionMask);
+                float distanceFromCamera = playerCar.SphereRaycastOthers(origin, rayDirection, cameraFOVangleBias, distanceToSubject, collisionMask);
 
                 // Final position is pulled in along the car-to-camera ray to where the sphere cast
                 // hit, keeping the camera in front of obstacles.
@@ -190,7 +190,7 @@ public class CameraController : MonoBehaviour
             }
             else
             {
-                self.position = playerCar.RaycastOthers(playerCar.transform.position, self.position, (int)collisionMask);
+                self.position = playerCar.RaycastOthers(playerCar.transform.position, self.position, collisionMask);
             }
         }
 

@@ -347,8 +347,7 @@ public class GameManager : MonoBehaviour
         {
             // The prize is added a second time, so the text shows double the base prize.
             PersistentData.instance.playerMoney += levelPrize;
-            int x = levelPrize * 2;
-            GameUI.instance.earnedGoldText.text = string.Format("{0:n0}", x);
+            GameUI.instance.earnedGoldText.text = string.Format("{0:n0}", levelPrize * 2);
             Utils.MoneyTextAnimUp(GameUI.instance.earnedGoldText);
             Save();
         }

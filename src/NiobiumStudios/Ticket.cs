@@ -142,7 +142,7 @@ namespace NiobiumStudios
             // The next-ticket countdown is only shown while the player is below the 24-ticket cap.
             if (timedRewards.timer.TotalSeconds > 0 && Garage.instance.PlayerTicket < 24)
             {
-                UIManager.instance.nextTicketText.text = timedRewards.GetFormattedTime(); ;
+                UIManager.instance.nextTicketText.text = timedRewards.GetFormattedTime();
             }
         }
 
