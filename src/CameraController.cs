@@ -180,7 +180,7 @@ public class CameraController : MonoBehaviour
 
                 // Sphere radius is the half-height of the near clip plane plus 0.1, so the near
                 // plane stays clear of walls.
-                float cameraFOVangleBias = m_camera.nearClipPlane * Mathf.Tan(m_camera.fieldOfView * (1f / 2f * (2f * Mathf.PI / 360f))) + 0.1f;
+                float cameraFOVangleBias = m_camera.nearClipPlane * Mathf.Tan(m_camera.fieldOfView * (1f / 2f * Mathf.Deg2Rad)) + 0.1f;
 
                 float distanceFromCamera = playerCar.SphereRaycastOthers(origin, rayDirection, cameraFOVangleBias, distanceToSubject, collisionMask);
 

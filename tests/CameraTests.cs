@@ -6,7 +6,7 @@ public class CameraTests
     static Vector3 Rig() => Scenes.Find("CameraRig").transform.position;
 
     // Degrees around the car, 0 behind it.
-    static float Yaw() => (float)System.Math.Atan2(-Rig().x, -Rig().z) * 180f / Mathf.PI;
+    static float Yaw() => (float)System.Math.Atan2(-Rig().x, -Rig().z) * Mathf.Rad2Deg;
 
     // On the ray from 0.2 above the car toward (0, height, -distance), less the near clip plane.
     static void AssertBehind(float distance, float height)

@@ -114,7 +114,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float PI = (float)Math.PI;
-        internal const float Deg2Rad = PI / 180f, Rad2Deg = 180f / PI;
+        public const float Deg2Rad = PI / 180f, Rad2Deg = 180f / PI;
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp(t, 0f, 1f);
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
         public static float Abs(float f) => Math.Abs(f);
